@@ -62,7 +62,7 @@ public class GameGUI : MonoBehaviour {
 			int minutes = (int)(t / 60);
 
 
-			timetext.text = string.Format ("{0:00}:{1:00}", minutes.ToString (), seconds.ToString ());
+			timetext.text = string.Format ("{0:00}:{1:00}", minutes, seconds);
 			if (seconds <= 0 && minutes <= 0) {
 				gameover ();
 			}
