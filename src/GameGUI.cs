@@ -147,7 +147,7 @@ public class GameGUI : MonoBehaviour {
 
 	public void reducehealth () {
 		healthbar.fillAmount -= 0.01f;
-		if (healthbar.fillAmount <= 0) {
+		if (healthbar.fillAmount <= 0 && !isgameover) {
 			gameover ();
 		}
 	}
