@@ -93,9 +93,13 @@ public class Lion : MonoBehaviour {
 	}
 
 	public void damage (float _damage) {
+		if (!isalive) {
+			return;
+		}
 		health -= _damage;
 		if (health <= 0) {
 			isalive = false;
+			CancelInvoke ("setspeed");
 			agent.speed = 0;
 			animation.Play (deathanim.name);
 			Invoke ("spawnlion", 2);

@@ -88,6 +88,7 @@ namespace UnityEngine {
 		public void Invoke (string method, float time) => Engine.invokes.Add ((this, method, Time.time + time, 0));
 		public void InvokeRepeating (string method, float time, float repeatRate) => Engine.invokes.Add ((this, method, Time.time + time, repeatRate));
 		public void CancelInvoke () => Engine.invokes.RemoveAll (i => i.who == this);
+		public void CancelInvoke (string method) => Engine.invokes.RemoveAll (i => i.who == this && i.method == method);
 		public static void print (object message) => Console.WriteLine (message);
 	}
 

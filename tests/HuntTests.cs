@@ -41,6 +41,8 @@ public class HuntTests : Play {
 		Assert.True (Vector3.Distance (GameObject.Find ("Lion1").transform.position, GameObject.Find ("Spawn1").transform.position) < 1);
 		Assert.Equal ("10", text ("Score"));
 		Assert.Equal ("5", text ("CoinsWon"));
+		play ("GameGUI resumepressed", "Lion2 damage 5", "Lion2 damage 60", "wait 0.6");
+		Assert.True (GameObject.Find ("Lion2").GetComponent<Animation> ().IsPlaying ("death"));
 	}
 
 	[Fact]
@@ -58,6 +60,7 @@ public class HuntTests : Play {
 	public void thelastkillcompletesthelevel () {
 		hunt (0, 60);
 		shoot ("Lion1");
+		shoot ("Lion1");	// still dying: no second kill
 		shoot ("Lion2");
 		shoot ("Lion3");
 		Assert.False (shown ("Complete"));
