@@ -11,9 +11,9 @@ public class InappPurchase : MonoBehaviour, IStoreListener {
 	public string[] product_ids;
 
 	public int[] amount;
-	public static InappPurchase instacne;
+	public static InappPurchase instance;
 	void Start () {
-		instacne = this;
+		instance = this;
 		if (m_StoreController == null) {
 			InitializePurchasing ();
 		}
