@@ -10,7 +10,6 @@ public class GunManager : MonoBehaviour {
 			gun.damage = PlayerPrefs.GetInt ("Gun1Power");
 			gun1.SetActive (true);
 			gun2.SetActive (false);
-			gun = gun1.GetComponent<Gun> ();
 		} else {
 			gun = gun2.GetComponent<Gun> ();
 			gun.damage = PlayerPrefs.GetInt ("Gun2Power");
