@@ -136,9 +136,7 @@ public class GameGUI : MonoBehaviour {
 		showstates ();
 		AdsManager.instance.showBanner ();
 		if (levelnum == 1) {
-			int num = PlayerPrefs.GetInt ("Map1Index");
-			num++;
-			Firebase.Analytics.FirebaseAnalytics.LogEvent ("Level1fail", "fail", num.ToString ());
+			Firebase.Analytics.FirebaseAnalytics.LogEvent ("Level1fail", "fail", (PlayerPrefs.GetInt ("Map1Index") + 1).ToString ());
 		} else {
 			Firebase.Analytics.FirebaseAnalytics.LogEvent ("Level2fail", "fail", 1);
 		}
@@ -170,9 +168,7 @@ public class GameGUI : MonoBehaviour {
 		showstates ();
 		AdsManager.instance.showBanner ();
 		if (levelnum == 1) {
-			int num = PlayerPrefs.GetInt ("Map1Index");
-			num++;
-			Firebase.Analytics.FirebaseAnalytics.LogEvent ("Level1pass", "pass", num.ToString ());
+			Firebase.Analytics.FirebaseAnalytics.LogEvent ("Level1pass", "pass", (PlayerPrefs.GetInt ("Map1Index") + 1).ToString ());
 
 		}
 	}

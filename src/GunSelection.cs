@@ -88,13 +88,9 @@ public class GunSelection : MonoBehaviour {
 			PlayerPrefs.SetInt ("ShowUpdate", 0);
 			checkpower ();
 			if (gunpowerpref == "Gun1Power") {
-				int num = powerindex;
-				num++;
-				Firebase.Analytics.FirebaseAnalytics.LogEvent ("Gun1update_" + num, "update", 1);
+				Firebase.Analytics.FirebaseAnalytics.LogEvent ("Gun1update_" + (powerindex + 1), "update", 1);
 			} else {
-				int num = powerindex;
-				num++;
-				Firebase.Analytics.FirebaseAnalytics.LogEvent ("Gun2update_" + num, "update", 1);
+				Firebase.Analytics.FirebaseAnalytics.LogEvent ("Gun2update_" + (powerindex + 1), "update", 1);
 			}
 		} else {
 			screentracer.nextscreen (lowcoinpanel);
